@@ -17,9 +17,7 @@ public class DamageController : MonoBehaviour
 	{
 		if (collision.gameObject.CompareTag("Collidable"))
 		{
-            // Signed components are summed, not the length, so opposing ones cancel: (30, -30, 5)
-            // gives 5 and deals no damage.
-            float forceMagnitude = collision.impactForceSum.x + collision.impactForceSum.y + collision.impactForceSum.z;
+            float forceMagnitude = collision.impactForceSum.magnitude;
             Debug.Log($"impactforce {forceMagnitude}");
             if (forceMagnitude > 40 || forceMagnitude < -40)
             {
