@@ -284,6 +284,7 @@ public class GameController : MonoBehaviour
 	public virtual void okClick()
 	{
 		GameSounds.ButtonAudioSource.Play();
+		CancelInvoke("DialogDisApearing");
 		DialogDisApearing();
 	}
 

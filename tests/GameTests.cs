@@ -53,6 +53,8 @@ public class GameTests
 		Assert.Equal("00:01", gc.timeText.text);
 		Run(0.5f);
 		Assert.Equal("02:00", gc.timeText.text);
+		Run(5f);
+		Assert.Equal("01:55", gc.timeText.text);
 	}
 
 	[Fact]
