@@ -261,14 +261,14 @@ public class GameController : MonoBehaviour
 
 	public virtual void GameCompleted()
 	{
-		int num = PlayerPrefs.GetInt("levelLockFrom");
-		num++;
+		int levelLockFrom = PlayerPrefs.GetInt("levelLockFrom");
+		levelLockFrom++;
 		// Unlock progress never goes past TotalLevel.
-		if (num > GameConstants.TotalLevel)
+		if (levelLockFrom > GameConstants.TotalLevel)
 		{
-			num = GameConstants.TotalLevel;
+			levelLockFrom = GameConstants.TotalLevel;
 		}
-		PlayerPrefs.SetInt("levelLockFrom", num);
+		PlayerPrefs.SetInt("levelLockFrom", levelLockFrom);
 		GameConstants.LevelLockFrom = PlayerPrefs.GetInt("levelLockFrom");
 		GameObject.Find("AdInitializer").SendMessage("ShowGameCompleteScreenAddNonStatic");
 		GameCompletedController.SetActive(true);
