@@ -9,7 +9,7 @@ public class DamageController : MonoBehaviour
 		if (GameObject.FindGameObjectWithTag("Controller"))
 		{
 			Handler = GameObject.FindGameObjectWithTag("Controller");
-			gController = ((GameController)Handler.GetComponent(typeof(GameController)));
+			gController = (GameController)Handler.GetComponent(typeof(GameController));
 		}
 	}
 
