@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class BezierPointInfo
 {
-    public BezierPointInfo()
-    {
-    }
-
     /// <summary>
     /// All three points stay Vector3.zero until assigned.
     /// </summary>
