@@ -36,7 +36,7 @@ public class DamageController : MonoBehaviour
 
     public virtual void KnowkOut() => gController.ShowGameOver();
 
-	public GameController gController = default(GameController);
+	public GameController gController;
 
-	public GameObject Handler = default(GameObject);
+	public GameObject Handler;
 }

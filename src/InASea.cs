@@ -4,9 +4,9 @@ using UnityEngine;
 [Serializable]
 public class InASea : MonoBehaviour
 {
-    public GameObject water = default(GameObject);
+    public GameObject water;
 
-    public GameController gc = default(GameController);
+    public GameController gc;
 
     public virtual void Start()
     {
