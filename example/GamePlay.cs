@@ -54,7 +54,7 @@ public static class GamePlay
 		gc.GameSounds.policeSirenAudioSource = gc.GameSounds.gameObject.AddComponent<AudioSource>();
 		gc.GameSounds.ButtonAudioSource = gc.GameSounds.gameObject.AddComponent<AudioSource>();
 		gc.Levels = new GameObject[3];
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < gc.Levels.Length; i++)
 		{
 			LevelInfo level = (gc.Levels[i] = new GameObject("Level" + (i + 1))).AddComponent<LevelInfo>();
 			level.time = 120 + 30 * i;
